@@ -95,10 +95,10 @@ public class EnemyAI : MonoBehaviour {
 		{
 			if (!wms) {
 				animator.SetBool ("FightStance", true);
-				// The flag makes the punching loop start once; the loop restarts itself, so
-				// starting it again would stack parallel loops.
+				// The flag makes the punching loop start once a stance; the loop restarts itself,
+				// so starting it again would stack parallel loops.
 				if (!inFightingStance) {
-					StartCoroutine (StartPunching ());
+					StartCoroutine ("StartPunching");
 					inFightingStance = true;
 				}
 			} else {
@@ -120,9 +120,9 @@ public class EnemyAI : MonoBehaviour {
 		else if (nma.remainingDistance > nma.stoppingDistance && playerDetected)
 		{
 			animator.SetBool ("FightStance", false);
-			// A fresh enumerator is passed, not the running one, so this call does not stop the
-			// running punch loop.
-			StopCoroutine (StartPunching());
+			// Stopped by name, which stops the loop however often it has restarted itself.
+			StopCoroutine ("StartPunching");
+			inFightingStance = false;
 		}
 	}
 
@@ -152,7 +152,7 @@ public class EnemyAI : MonoBehaviour {
 			animator.SetTrigger ("Punch");
 			yield return new WaitForSeconds (reHitTime);
 			animator.SetTrigger ("HitStick");
-			StartCoroutine (StartPunching ());
+			StartCoroutine ("StartPunching");
 		}
 	}
 
@@ -199,7 +199,7 @@ public class EnemyAI : MonoBehaviour {
 		}
 
 		if (hm.health <= 0) {
-			StopCoroutine (StartPunching());
+			StopCoroutine ("StartPunching");
 			hitting = false;
 			// Clamped to zero so health bars reading this value never see a negative ratio.
 			hm.health = 0;
