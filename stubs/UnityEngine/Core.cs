@@ -108,7 +108,6 @@ namespace UnityEngine {
 		public GameObject gameObject { get; internal set; }
 		public Transform transform { get { return gameObject.transform; } }
 		public T GetComponent<T> () { return gameObject.GetComponent<T> (); }
-		public bool CompareTag (string tag) { return gameObject.CompareTag (tag); }
 	}
 
 	public class Behaviour : Component {
