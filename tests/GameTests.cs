@@ -24,6 +24,14 @@ public class GameTests {
 		return count;
 	}
 
+	// The panel shows once the delay has passed, and not a tenth of a second before.
+	static void ShownAfter (float delay, GameObject panel) {
+		Engine.Run (delay - 0.1f);
+		Assert.False (panel.activeSelf);
+		Engine.Run (0.2f);
+		Assert.True (panel.activeSelf);
+	}
+
 	static string Output (Action action) {
 		TextWriter console = Console.Out;
 		StringWriter output = new StringWriter ();
@@ -80,10 +88,7 @@ public class GameTests {
 		level.enemyArm.SendMessage ("OnTriggerEnter", player);
 		Assert.Equal (0, health.health);
 		Assert.True (level.player.GetComponent<Animator> ().GetBool ("Dead"));
-		Engine.Run (1.9f);
-		Assert.False (level.ui.levelFailedPanel.activeSelf);
-		Engine.Run (0.2f);
-		Assert.True (level.ui.levelFailedPanel.activeSelf);
+		ShownAfter (2, level.ui.levelFailedPanel);
 	}
 
 	[Fact]
@@ -266,10 +271,7 @@ public class GameTests {
 		Engine.Step (0.1f);
 		Assert.True (manager.explosion.activeSelf);
 		Assert.False (manager.timerTickSound.activeSelf);
-		Engine.Run (1.9f);
-		Assert.False (level.ui.levelFailedPanel.activeSelf);
-		Engine.Run (0.2f);
-		Assert.True (level.ui.levelFailedPanel.activeSelf);
+		ShownAfter (2, level.ui.levelFailedPanel);
 		Assert.Equal ("00:00", manager.timerText.text);
 	}
 
@@ -398,10 +400,7 @@ public class GameTests {
 		Assert.True (level.enemy.GetComponent<Rigidbody> ().isKinematic);
 		Engine.Run (0.12f);
 		Assert.False (level.enemy.GetComponent<Rigidbody> ().isKinematic);
-		Engine.Run (4.8f);
-		Assert.False (level.ui.levelCompletePanel.activeSelf);
-		Engine.Run (0.2f);
-		Assert.True (level.ui.levelCompletePanel.activeSelf);
+		ShownAfter (4.9f, level.ui.levelCompletePanel);
 	}
 
 	[Fact]
