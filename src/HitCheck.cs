@@ -56,7 +56,7 @@ public class HitCheck : MonoBehaviour {
 					}
 				} else if (eai) {
 					Debug.Log ("eai");
-					if (eai.hitting) {
+					if (eai.hitting && col.GetComponent<PlayerScript> ()) {
 						Debug.Log ("enemyhitting");
 						// Clearing hitting after one hit means a single punch damages the player
 						// only once.

@@ -49,7 +49,7 @@ public class HovercraftCollision : MonoBehaviour {
 
 	void OnCollisionEnter(Collision col)
 	{
-		if (GetComponent<Rigidbody> ().velocity.magnitude > 3) {
+		if (GetComponent<Rigidbody> ().velocity.magnitude > 3 && !gameManager.ended) {
 			Debug.Log (this.gameObject.name + " " + col.gameObject.name);
 			gameManager.StartCoroutine ("LevelFailed", 2f);
 			explosion.SetActive (true);
