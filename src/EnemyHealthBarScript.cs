@@ -31,7 +31,7 @@ public class EnemyHealthBarScript : MonoBehaviour {
 
 			    health = hm.health;
 		    	// Example: 50 of 100 health gives a scale of (0.5, 1, 1).
-		    	guu = new Vector3 ((float)health / (float)maxHealth, 1, 1);
+		    	guu = new Vector3 ((float)health / maxHealth, 1, 1);
 				
 			    myTransform.localScale = guu;
 			    myTransform.LookAt(mainCam.transform);
