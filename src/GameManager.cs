@@ -104,7 +104,7 @@ public class GameManager : MonoBehaviour {
 			}
 			allowTimer = false;
 			yield return new WaitForSeconds (delayTime);
-			UIController.GetComponent<UIController> ().LevelComlete ();
+			UIController.GetComponent<UIController> ().LevelComplete ();
 			DisableAudio ();
 		}
 	}

@@ -8,7 +8,7 @@ public class UIController : MonoBehaviour {
 	public GameObject levelCompletePanel;
 	public GameObject levelFailedPanel;
 
-	public void LevelComlete()
+	public void LevelComplete()
 	{
 		levelCompletePanel.SetActive (true);
 		// The main menu is scene 0 and level n is scene n, so the next level is this scene plus one;

@@ -484,11 +484,11 @@ public class GameTests {
 		Level level = new Level ();
 		PlayerPrefs.DeleteAll ();
 		Application.loadedLevel = 2;
-		level.ui.LevelComlete ();
+		level.ui.LevelComplete ();
 		Assert.True (level.ui.levelCompletePanel.activeSelf);
 		Assert.Equal (3, PlayerPrefs.GetInt ("LevelsUnlocked", 1));
 		Application.loadedLevel = 1;
-		level.ui.LevelComlete ();
+		level.ui.LevelComplete ();
 		Assert.Equal (3, PlayerPrefs.GetInt ("LevelsUnlocked", 1));
 		Assert.False (level.ui.levelFailedPanel.activeSelf);
 		level.ui.LevelFailed ();
